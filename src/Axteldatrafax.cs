@@ -83,12 +83,11 @@ namespace AxFax90OCX
 
 			// The shorter overload calls SendFax through reflection, passing 3 as maxDials, so
 			// callers need not supply a short by reference.
-			System.Type type_1 = typeof( Fax90OCX._teldatrafax );
-			System.Reflection.MethodInfo methodInfo_1 = type_1.GetMethod( "SendFax" );
+			System.Reflection.MethodInfo sendFax = typeof( Fax90OCX._teldatrafax ).GetMethod( "SendFax" );
 
 			// MethodInfo.Invoke writes by-ref results back into paramsArray, not into the caller's
 			// variables, so the next three lines copy them out to keep ref semantics.
-			object returnedObject = methodInfo_1.Invoke( ocx, paramsArray);
+			object returnedObject = sendFax.Invoke( ocx, paramsArray);
 			fileName = ( string ) paramsArray[ 0 ];
 			faxNumber = ( string ) paramsArray[ 1 ];
 			adressNotify = ( string ) paramsArray[ 2 ];

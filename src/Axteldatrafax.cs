@@ -102,9 +102,8 @@ namespace AxFax90OCX
 					"SendFax", AxHost.ActiveXInvokeKind.MethodInvoke );
 			// The ref arguments go straight to the control, which may change them before
 			// returning.
-			object returnObject = ocx.SendFax( ref fileName, ref faxNumber, 
+			return ocx.SendFax( ref fileName, ref faxNumber, 
 				   ref adressNotify, ref maxDials );
-			return returnObject;
 		}
 
 		/// <summary>
